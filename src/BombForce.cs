@@ -41,6 +41,7 @@ public class BombForce : MonoBehaviour {
     public void ProximityCheck() {
         Vector3 explosionPos = transform.position;
         affectedColliders = Physics.OverlapSphere(explosionPos, radius);
+        affectedRigidbodies = System.Array.ConvertAll(affectedColliders, hit => hit.rigidbody);
     }
 
     public void Explode() {

@@ -169,9 +169,9 @@ public class FieldGenerator : MonoBehaviour {
 
                         // Inverse of the cell mapping, and grid y becomes world z. Example: cell
                         // 53, width 100, size 10, centre and offset 0 gives 30.
-                        Vector3 pos = new Vector3((x - gridWidth / 2) * barrierDimensions + gridCenterX + barrierXOffset,
+                        Vector3 pos = new Vector3((x - gridWidth / 2 + gridCenterX) * barrierDimensions + barrierXOffset,
                                                   0,
-                                                  (y - gridHeight / 2) * barrierDimensions + gridCenterY + barrierYOffset);
+                                                  (y - gridHeight / 2 + gridCenterY) * barrierDimensions + barrierYOffset);
                         Quaternion spawnRot = Quaternion.identity;
                         GameObject newBarrier = (GameObject)Instantiate(fieldObject, pos, spawnRot);
                         // Parented here so the tiles move and get destroyed with this object.
