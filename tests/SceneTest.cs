@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -13,4 +14,20 @@ public abstract class SceneTest {
 		g.transform.parent = parent;
 		return g.AddComponent<TextMesh>();
 	}
+
+	// a unit box with a rigidbody
+	protected static Rigidbody Body(string name, float x, float z) {
+		GameObject g = new GameObject(name);
+		g.transform.position = new Vector3(x, 0, z);
+		g.AddComponent<BoxCollider>();
+		return g.AddComponent<Rigidbody>();
+	}
+
+	protected static string[] Names(string tag = "Untagged") => GameObject.FindGameObjectsWithTag(tag).Select(g => g.name).ToArray();
+}
+
+// counts the collisions that reach its object
+public class Hits : MonoBehaviour {
+	public int count;
+	void OnCollisionEnter(Collision collision) { count++; }
 }
