@@ -23,7 +23,7 @@ Engine.AddLevel("sling", () => {
 	camera.transform.rotation = Quaternion.Euler(90, 0, 0);
 	camera.AddComponent<Camera>();
 	camera.AddComponent<CameraClickMove>();
-	camera.AddComponent<WASDPan>().relativeToCamera = false;
+	camera.AddComponent<WASDPan>().relativeToCamera = false; // else it would drop the camera's tilt
 
 	GameObject arrow = Engine.Prefab("arrow");
 	arrow.AddComponent<Renderer>();
