@@ -14,7 +14,6 @@ namespace UnityEngine {
 			float m = v.magnitude;
 			return m > maxLength ? new Vector2(v.x * maxLength / m, v.y * maxLength / m) : v;
 		}
-		public override string ToString() => "(" + x + ", " + y + ")";
 	}
 
 	public struct Vector3 {

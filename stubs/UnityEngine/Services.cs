@@ -6,7 +6,7 @@ namespace UnityEngine {
 		public static float deltaTime { get; internal set; }
 	}
 
-	public enum KeyCode { Escape, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+	public enum KeyCode { Escape, K, L }
 
 	public static class Input {
 		public static Vector3 mousePosition;
