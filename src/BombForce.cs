@@ -63,6 +63,9 @@ public class BombForce : MonoBehaviour {
     }
 
     public void Explode2() {
+        if (affectedRigidbodies == null) {
+            ProximityCheck();
+        }
         Vector3 explosionPos = transform.position;
         foreach (Rigidbody brick in affectedRigidbodies) {
             if (brick != null && Vector3.Distance(explosionPos, brick.gameObject.transform.position) <= radius) {

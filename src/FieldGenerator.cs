@@ -43,8 +43,8 @@ public class FieldGenerator : MonoBehaviour {
             Transform trans = barriers[i].transform;
             BoxCollider col = (BoxCollider)barriers[i].collider;
             // p-value of the start point of the barrier
-            int x = (int)(trans.position.x / barrierDimensions) + gridWidth / 2 - gridCenterX;
-            int y = (int)(trans.position.z / barrierDimensions) + gridHeight / 2 - gridCenterY;
+            int x = Mathf.FloorToInt(trans.position.x / barrierDimensions) + gridWidth / 2 - gridCenterX;
+            int y = Mathf.FloorToInt(trans.position.z / barrierDimensions) + gridHeight / 2 - gridCenterY;
             // p-value of the endpoint of the barrier
             int x2 = (int)(trans.localScale.x * col.size.x / barrierDimensions + x);
             int y2 = (int)(trans.localScale.z * col.size.z / barrierDimensions + y);
@@ -59,8 +59,8 @@ public class FieldGenerator : MonoBehaviour {
 
         // flood fill
 
-        floodFillX /= barrierDimensions;
-        floodFillY /= barrierDimensions;
+        floodFillX = Mathf.FloorToInt((float)floodFillX / barrierDimensions);
+        floodFillY = Mathf.FloorToInt((float)floodFillY / barrierDimensions);
 
         floodFillX += gridWidth / 2 - gridCenterX;
         floodFillY += gridHeight / 2 - gridCenterY;

@@ -13,7 +13,7 @@ public class HugTerrain : MonoBehaviour {
         qacTransform = transform;
 	}
 	
-    void OnAwake(){
+    void Awake(){
         qacTransform = transform;
         HugFloor();
     }

@@ -39,6 +39,7 @@ public class SlingShot : MonoBehaviour {
 	private bool arrowsOn;
 	private GameObject arrowInstance;
 	private float arrowOffset;
+	private bool armedPress;		// the last press came while armed, so its release may fire
 	
 	
 	public bool GetPulledSwitch(){
@@ -114,13 +115,14 @@ public class SlingShot : MonoBehaviour {
 			armingClock = armingDelay;
 			
 			pulledSwitch = true;
+			armedPress = true;
 		}
 		
 		if( slingshotCount >= slingshotLimit && killOnShotLimit ){
 			gameObject.BroadcastMessage("Kill", SendMessageOptions.DontRequireReceiver);
 		}
 		
-		if(displayArrows){
+		if(displayArrows && arrowPrefab != null){
 			
 			arrowsOn = true;
 			arrowInstance = (GameObject)Instantiate(arrowPrefab, transform.position - new Vector3( 0, arrowHeightOffset, 0), Quaternion.identity); 
@@ -137,15 +139,18 @@ public class SlingShot : MonoBehaviour {
 		Vector3 force = new Vector3(delta.x * forceMultiplier , 0, delta.y * forceMultiplier);
 		
 		
-		if(selfLaunchMode){
-			SelfLaunch(force);
-		}else{
-			LaunchObject(force);
+		if(armedPress){
+			if(selfLaunchMode){
+				SelfLaunch(force);
+			}else{
+				LaunchObject(force);
+			}
+			
+			if(launchSound != null){
+				launchSound.Play();
+			}
 		}
-		
-		if(launchSound != null){
-			launchSound.Play();
-		}
+		armedPress = false;
 		
 		StopAllDriveSounds();
 		
@@ -212,13 +217,13 @@ public class SlingShot : MonoBehaviour {
 	
 	private void StopAllDriveSounds(){
 		foreach(AudioSource source in driveSounds){
-			source.Stop();
+			if(source != null) source.Stop();
 		}
 	}
 	
 	private void StopAllDriveSoundsExcept(int exceptionIndex){
 		for (int i = 0; i < driveSounds.Length; i++){
-			if(i != exceptionIndex){
+			if(i != exceptionIndex && driveSounds[i] != null){
 				driveSounds[i].Stop();
 			}
 		}

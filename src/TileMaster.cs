@@ -106,7 +106,7 @@ public class TileMaster : MonoBehaviour {
 		ClearTiles();
 		if(File.Exists(saveDirectory+"//"+lvlfname))
 		{
-			StreamReader reader = new StreamReader(saveDirectory+"//"+lvlfname, true);
+			using StreamReader reader = new StreamReader(saveDirectory+"//"+lvlfname, true);
 
 			string tileDataString;
 			while((tileDataString = reader.ReadLine()) != null)

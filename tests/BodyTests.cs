@@ -94,9 +94,9 @@ public class BodyTests : SceneTest {
 	public void BombForceExplode2PushesStoredBodiesStillInRange() {
 		Rigidbody near = Body("near", 3, 0), moved = Body("moved", 0, 4);
 		GameObject bomb = new GameObject("bomb");
-		BombForce force = bomb.AddComponent<BombForce>();
-		force.explodeOnSpawn = false;
-		force.explodeOnKill = false;
+		BombForce force = bomb.AddComponent<BombForce>(), unscanned = bomb.AddComponent<BombForce>();
+		force.explodeOnSpawn = unscanned.explodeOnSpawn = false;
+		force.explodeOnKill = unscanned.explodeOnKill = false;
 		force.proximityPreCheck = true;
 		Engine.Frame(1);
 		bomb.SendMessage("Kill");
@@ -107,6 +107,10 @@ public class BodyTests : SceneTest {
 		Engine.Frame(1);
 		Assert.Equal(new Vector3(300, 0, 0), near.velocity);
 		Assert.Equal(Vector3.zero, moved.velocity);
+		near.transform.position = new Vector3(3, 0, 0);
+		unscanned.Explode2();
+		Engine.Frame(1);
+		Assert.Equal(new Vector3(600, 0, 0), near.velocity);
 	}
 
 	[Fact]

@@ -58,6 +58,15 @@ public class EditorTests : SceneTest {
 		Assert.Empty(blocked.transform);
 	}
 
+	[Fact]
+	public void FieldGeneratorPutsNegativePositionsInTheCellsBelowThem() {
+		Barrier(-5, -5);
+		FieldGenerator field = Generator(0, 0, -25, -25), blocked = Generator(0, 0, -5, -5);
+		Engine.Frame();
+		Assert.Equal("fieldUp(Clone)", Tile(field, -10, -20));
+		Assert.Empty(blocked.transform);
+	}
+
 	static string Folder() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "levels");
 
 	static TileMaster Master(string folder) {

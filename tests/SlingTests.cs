@@ -23,6 +23,10 @@ public class SlingTests : SceneTest {
 		// (-60, -80) clamped to 50 is (-30, -40); times 100 and pushed for half a second
 		Assert.Equal(new Vector3(-1500, 0, -2000), ball.velocity);
 		Assert.Equal(sling.slingshotLimit - 1, sling.GetShotsLeft());
+		// not yet reset, so a new click fires nothing
+		Engine.Mouse(ball.gameObject, "OnMouseDown");
+		Engine.Mouse(ball.gameObject, "OnMouseUp");
+		Assert.Equal(sling.slingshotLimit - 1, sling.GetShotsLeft());
 		Engine.Frame(0.5f);
 		Assert.True(sling.GetPulledSwitch());
 		sling.allowAnytimePull = true;

@@ -87,6 +87,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public static int Max(int a, int b) => Math.Max(a, b);
+		public static int FloorToInt(float f) => (int)Math.Floor(f);
 	}
 
 	public struct LayerMask {
