@@ -13,7 +13,7 @@ public class TileBar : MonoBehaviour {
 			tileMaster = (TileMaster)FindObjectOfType(typeof(TileMaster));
 		}
 		
-		PoupateTilebBar();
+		PopulateTileBar();
 		
 	}
 	
@@ -21,7 +21,7 @@ public class TileBar : MonoBehaviour {
 		
 	}
 	
-	void PoupateTilebBar()
+	void PopulateTileBar()
 	{
 		if(tileMaster != null)
 		{
