@@ -33,10 +33,9 @@ public class HugTerrain : MonoBehaviour {
 
     //place object right above terrain
     private void HugFloor(){
-        Ray terrainDetect = new Ray();
         // Starts half of raycastLength above and casts the full length down. With 100, terrain is
         // found within 50 above or below.
-        terrainDetect = 
+        Ray terrainDetect = 
             new Ray(transform.position + new Vector3(0,raycastLength/2,0), 
                          Vector3.down);
 

@@ -33,7 +33,7 @@ public class Killable : MonoBehaviour {
         // All damage taken within a frame is summed before this check.
         if (health <= 0) {
             if (deathFX != null) {
-                GameObject fx = (GameObject)Instantiate(deathFX, transform.position, transform.rotation);
+                Instantiate(deathFX, transform.position, transform.rotation);
             }
 
             foreach (GameObject spawnable in deathSpawnList) {
@@ -61,8 +61,7 @@ public class Killable : MonoBehaviour {
         health -= damage;
 
         if (hitFX != null) {
-            GameObject fx = 
-                (GameObject)Instantiate(hitFX, transform.position, transform.rotation);
+            Instantiate(hitFX, transform.position, transform.rotation);
         }
     }
 }

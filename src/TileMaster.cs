@@ -137,7 +137,7 @@ public class TileMaster : MonoBehaviour {
 				}
 				
 				Vector3 newPos = new Vector3(x, y, z);
-				GameObject newTile = (GameObject)Instantiate(tileTypes[ttn], newPos, transform.rotation);
+				Instantiate(tileTypes[ttn], newPos, transform.rotation);
 			}
 			reader.Close();
 		}

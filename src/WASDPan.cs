@@ -37,7 +37,6 @@ public class WASDPan : MonoBehaviour {
         }
         
         if (relativeToCamera) {
-            Vector3 cameraPos = Camera.mainCamera.transform.position;
             Quaternion cameraRot = Camera.mainCamera.transform.rotation;
             // Translate moves in local space, so this rotation makes the pan follow the camera's
             // heading.
