@@ -173,9 +173,9 @@ public class FieldGenerator : MonoBehaviour {
                                                   0,
                                                   (y - gridHeight / 2 + gridCenterY) * barrierDimensions + barrierYOffset);
                         Quaternion spawnRot = Quaternion.identity;
-                        GameObject newBarrier = (GameObject)Instantiate(fieldObject, pos, spawnRot);
+                        GameObject newField = (GameObject)Instantiate(fieldObject, pos, spawnRot);
                         // Parented here so the tiles move and get destroyed with this object.
-                        newBarrier.transform.parent = gameObject.transform;
+                        newField.transform.parent = gameObject.transform;
                     }
                 }
             }       

@@ -68,32 +68,32 @@ public class ScoreKeeper : MonoBehaviour {
 	}
 
     // update text displays
-    private void UpdateDisplay(TextMesh scd, int val) {
-        if (scd != null) {
-            scd.text = val.ToString();
-            foreach (Transform child in scd.transform) {
-                TextMesh scc = child.GetComponent<TextMesh>();
-                if (scc != null) {
-                    UpdateDisplay(scc, val);
+    private void UpdateDisplay(TextMesh display, int val) {
+        if (display != null) {
+            display.text = val.ToString();
+            foreach (Transform child in display.transform) {
+                TextMesh childDisplay = child.GetComponent<TextMesh>();
+                if (childDisplay != null) {
+                    UpdateDisplay(childDisplay, val);
                 }
             }
         }
     }
 
     // update text displays
-    private void UpdateDisplay(TextMesh scd, float val) {
-        if (scd != null) {
+    private void UpdateDisplay(TextMesh display, float val) {
+        if (display != null) {
             // Longer strings are cut to 5 characters, so 2.34567 shows as "2.345".
             if (val.ToString().Length >= 5) {
-                scd.text = val.ToString().Substring(0,5);
+                display.text = val.ToString().Substring(0,5);
             }
             else {
-                scd.text = val.ToString();
+                display.text = val.ToString();
             }
-            foreach (Transform child in scd.transform) {
-                TextMesh scc = child.GetComponent<TextMesh>();
-                if (scc != null) {
-                    UpdateDisplay(scc, val);
+            foreach (Transform child in display.transform) {
+                TextMesh childDisplay = child.GetComponent<TextMesh>();
+                if (childDisplay != null) {
+                    UpdateDisplay(childDisplay, val);
                 }
             }
         }

@@ -39,12 +39,12 @@ public class ScoreKeeperLocal : MonoBehaviour {
         // silently.
         if (scorePopup != null && localPoints > 0) {
             GameObject popup = (GameObject)Instantiate(scorePopup);
-            TextMesh sc = popup.GetComponent<TextMesh>();
+            TextMesh popupText = popup.GetComponent<TextMesh>();
             // Only the position is set, so the popup keeps the prefab's rotation.
             popup.transform.position = loc;
 
-            if (sc != null) {
-                sc.text = localPoints.ToString();
+            if (popupText != null) {
+                popupText.text = localPoints.ToString();
             }
         }
 
@@ -128,32 +128,32 @@ public class ScoreKeeperLocal : MonoBehaviour {
 	}
 
     // update text displays
-    private void UpdateDisplay(TextMesh scd, int val) {
-        if (scd != null) {
-            scd.text = val.ToString();
-            foreach (Transform child in scd.transform) {
-                TextMesh scc = child.GetComponent<TextMesh>();
-                if (scc != null) {
-                    UpdateDisplay(scc, val);
+    private void UpdateDisplay(TextMesh display, int val) {
+        if (display != null) {
+            display.text = val.ToString();
+            foreach (Transform child in display.transform) {
+                TextMesh childDisplay = child.GetComponent<TextMesh>();
+                if (childDisplay != null) {
+                    UpdateDisplay(childDisplay, val);
                 }
             }
         }
     }
 
     // update text displays
-    private void UpdateDisplay(TextMesh scd, float val) {
-        if (scd != null) {
+    private void UpdateDisplay(TextMesh display, float val) {
+        if (display != null) {
             // Cut to 5 characters: 2.34567 shows as "2.345".
             if (val.ToString().Length >= 5) {
-                scd.text = val.ToString().Substring(0,5);
+                display.text = val.ToString().Substring(0,5);
             }
             else {
-                scd.text = val.ToString();
+                display.text = val.ToString();
             }
-            foreach (Transform child in scd.transform) {
-                TextMesh scc = child.GetComponent<TextMesh>();
-                if (scc != null) {
-                    UpdateDisplay(scc, val);
+            foreach (Transform child in display.transform) {
+                TextMesh childDisplay = child.GetComponent<TextMesh>();
+                if (childDisplay != null) {
+                    UpdateDisplay(childDisplay, val);
                 }
             }
         }

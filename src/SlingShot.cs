@@ -191,9 +191,9 @@ public class SlingShot : MonoBehaviour {
 	private void PlayDriveSounds(){
 		if( driveSounds.Length - 1 == driveThresholds.Length && pulledSwitch) {
 			//distance
-			Vector2 mouseDelta = Input.mousePosition;
+			Vector2 mousePos = Input.mousePosition;
 			
-			float distance = Vector2.Distance(mouseDelta, mouseDown);
+			float distance = Vector2.Distance(mousePos, mouseDown);
 			
 			if(distance < driveThresholds[0]){
 				StopAllDriveSoundsExcept(0);

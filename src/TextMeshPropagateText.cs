@@ -32,16 +32,16 @@ public class TextMeshPropagateText : MonoBehaviour {
     }
     
     // recursively sync the children text
-    private void SyncText(TextMesh scd) {
-        if (scd != null) {
-            foreach (Transform child in scd.transform) {
-                TextMesh scc = child.GetComponent<TextMesh>();
-                if (scc != null) {
+    private void SyncText(TextMesh textMesh) {
+        if (textMesh != null) {
+            foreach (Transform child in textMesh.transform) {
+                TextMesh childText = child.GetComponent<TextMesh>();
+                if (childText != null) {
                     // Each child copies from its direct parent, so values pass down one level at a
                     // time.
-                    scc.text = scd.text;
-                    scc.fontSize = scd.fontSize;
-                    SyncText(scc);
+                    childText.text = textMesh.text;
+                    childText.fontSize = textMesh.fontSize;
+                    SyncText(childText);
                 }
             }
         }

@@ -112,14 +112,14 @@ public class TileMaster : MonoBehaviour {
 			while((tileDataString = reader.ReadLine()) != null)
 			{
 				string[] tileVals = tileDataString.Split(';');
-				int ttn = 0;
+				int tileTypeNumber = 0;
 				float x = 0, y = 0, z = 0;
 				foreach(string val in tileVals)
 				{
 					string[] tileData = val.Split(':');
 					if( tileData[0] == "ttn" )
 					{
-						ttn = int.Parse(tileData[1]);
+						tileTypeNumber = int.Parse(tileData[1]);
 					}
 					if( tileData[0] == "x" )
 					{
@@ -137,7 +137,7 @@ public class TileMaster : MonoBehaviour {
 				}
 				
 				Vector3 newPos = new Vector3(x, y, z);
-				Instantiate(tileTypes[ttn], newPos, transform.rotation);
+				Instantiate(tileTypes[tileTypeNumber], newPos, transform.rotation);
 			}
 			reader.Close();
 		}
