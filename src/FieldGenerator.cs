@@ -42,10 +42,10 @@ public class FieldGenerator : MonoBehaviour {
         for (int i = 0; i < barriers.Length; i++) {
             Transform trans = barriers[i].transform;
             BoxCollider col = (BoxCollider)barriers[i].collider;
-            // p-value of the start point of the barrier
+            // grid cell of the start point of the barrier
             int x = Mathf.FloorToInt(trans.position.x / barrierDimensions) + gridWidth / 2 - gridCenterX;
             int y = Mathf.FloorToInt(trans.position.z / barrierDimensions) + gridHeight / 2 - gridCenterY;
-            // p-value of the endpoint of the barrier
+            // grid cell of the endpoint of the barrier
             int x2 = (int)(trans.localScale.x * col.size.x / barrierDimensions + x);
             int y2 = (int)(trans.localScale.z * col.size.z / barrierDimensions + y);
 
